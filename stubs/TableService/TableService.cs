@@ -73,7 +73,7 @@ namespace TableService
             var names = lines[0].Split(',');
             var clauses = Regex.Matches(filter, @"(\w+) eq '((?:[^']|'')*)'").Cast<Match>()
                                .Select(m => new {Index = Array.IndexOf(names, m.Groups[1].Value),
-                                                 Value = m.Groups[2].Value.Replace("''", "'")});
+                                                 Value = m.Groups[2].Value.Replace("''", "'")}).ToList();
             var rows = lines.Skip(1).Select(line => line.Split(','))
                             .Where(row => clauses.All(c => c.Index >= 0 && row[c.Index] == c.Value));
             return new XElement(Atom + "feed", rows.Select((row, i) => new XElement(Atom + "entry",

@@ -22,6 +22,7 @@ namespace FENNELIN.RegionToBlockUogIDs
         {
             // Azure Table storage only supports simple types as opposed to ADO.Net Data Services in .Net.
             var account = AzureTableInitialization.GetAccount();
+            if (account == null) return;
             _projectDataServiceContext = new RegionToBlockUogIDsServiceContext(account.TableEndpoint.ToString(),
                                                                               account.Credentials);
         }
@@ -30,6 +31,7 @@ namespace FENNELIN.RegionToBlockUogIDs
             (string prefix, int regionID)
         {
             if (String.IsNullOrEmpty(prefix)) return null;
+            if (_projectDataServiceContext == null) return null;
             // Example: prefix "north" and region 7 give partition "north__7"; this is never empty
             // once prefix is non-empty.
             var partitionKey = prefix + "__" + regionID;

@@ -60,7 +60,7 @@ namespace FENNELIN.RegionToBlockUogIDs
                         "The azure DataConnectionString is missing or there is no table name given. Additionally the DataConnectionString must match your service configuration.");
                 }
             }
-            catch (NullReferenceException nullReferenceException)
+            catch (NullReferenceException)
             {
             }
         }

@@ -48,7 +48,7 @@ namespace FENNELIN.RegionToBlockUogIDs
                         where c.PartitionKey == partitionKey
                         select c;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }
@@ -61,7 +61,7 @@ namespace FENNELIN.RegionToBlockUogIDs
                 // instead of surfacing later during enumeration.
                 return enumerable.ToList();
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }

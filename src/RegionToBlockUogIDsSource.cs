@@ -55,11 +55,9 @@ namespace FENNELIN.RegionToBlockUogIDs
 
             try
             {
-                CloudTableQuery<RegionToBlockUogIDsModel> cloudTableQuery = query.AsTableServiceQuery();
-                var enumerable = cloudTableQuery.Execute();
                 // ToList runs the whole query here, inside the try, so storage failures are caught
                 // instead of surfacing later during enumeration.
-                return enumerable.ToList();
+                return query.AsTableServiceQuery().Execute().ToList();
             }
             catch (Exception)
             {
